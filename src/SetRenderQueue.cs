@@ -1,0 +1,14 @@
+using UnityEngine;
+[AddComponentMenu("Rendering/SetRenderQueue")]
+public class SetRenderQueue : MonoBehaviour {
+	[SerializeField]
+	protected int[] m_queues = new int[]{3000};
+
+	protected void Awake() {
+		Material[] materials = GetComponent<Renderer>().materials;
+		// Materials or queue entries past the shorter array are left unchanged.
+		for(int i = 0; i < materials.Length && i < m_queues.Length; ++i) {
+			materials[i].renderQueue = m_queues[i];
+		}
+	}
+}

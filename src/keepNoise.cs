@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class keepNoise : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Keeps this object, and its sound, alive across scene loads.
+        DontDestroyOnLoad(gameObject);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+}
