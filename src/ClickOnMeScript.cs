@@ -85,9 +85,7 @@ public class ClickOnMeScript : MonoBehaviour
                     
 
 
-                    // thingToTurnOn is dereferenced here before its null check below, so a message
-                    // manager set with no thingToTurnOn fails on this line.
-                    if (messageManager != null && thingToTurnOn.active == false)
+                    if (messageManager != null && thingToTurnOn != null && thingToTurnOn.active == false)
                     {
                         messageManager.ChangeMessage();
                     }

@@ -131,13 +131,12 @@ public class MenuManip : MonoBehaviour
         mainCam.enabled = false;
         subCam.enabled = true;
         canvas.worldCamera = subCam;
-        // The stored volume is an int from 0 to 10 and AudioSource.volume is clamped to 0..1, so
-        // every stored value of 1 or more plays at full volume and only 0 mutes.
-        noise.volume = PlayerPrefs.GetInt("VCRVolume");
+        // The stored volume is an int from 0 to 10, a tenth of full volume a step: 9 plays at 0.9.
+        noise.volume = PlayerPrefs.GetInt("VCRVolume") / 10f;
         noise.Play();
         // Starts the intro song 23 seconds in.
         introSong.time = 23f;
-        introSong.volume = (PlayerPrefs.GetInt("MusicVolume"));
+        introSong.volume = (PlayerPrefs.GetInt("MusicVolume")) / 10f;
         introSong.Play();
         foreach(GameObject g in background)
         {

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows hint messages in random order without repeats. After nine have been shown, it alternates
+/// Shows hint messages in random order without repeats. After all ten have been shown, it alternates
 /// between entries 10 and 11.
 /// </summary>
 public class MessageManagerScript : MonoBehaviour
@@ -46,10 +46,10 @@ public class MessageManagerScript : MonoBehaviour
                 countEm += 1;
             }
         }
-        // Random.Range(0, 9) with ints excludes 9, so only indices 0 to 8 are ever picked. A count
-        // of 9 therefore means every pickable message has been shown; a larger cap would leave the
-        // retry loop below spinning forever.
-        if(countEm == 9)
+        // Random.Range with ints excludes its max, so Random.Range(0, 10) picks from 0 to 9. A count
+        // of 10 means every message has been shown; a larger cap would leave the retry loop below
+        // spinning forever.
+        if(countEm == 10)
         {
             if (switcheroo)
             {
@@ -64,10 +64,10 @@ public class MessageManagerScript : MonoBehaviour
         }
         else
         {
-            currentMessage = Random.Range(0, 9);
+            currentMessage = Random.Range(0, 10);
             while (usedMessages[currentMessage] == 1)
             {
-                currentMessage = Random.Range(0, 9);
+                currentMessage = Random.Range(0, 10);
             }
             messageBox.text = messages[currentMessage];
             usedMessages[currentMessage] = 1;

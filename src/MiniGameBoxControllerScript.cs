@@ -115,9 +115,8 @@ public class MiniGameBoxControllerScript : MonoBehaviour
                     pauseMenu.SetTrigger("pause");
                     rigBigBox.Sleep();
                     rigBigBox.gravityScale = 0f;
-                    // Music is only paused when changed is true; while it is false, PauseSongs is
-                    // never called from here.
-                    if (changed) { miniGame.PauseSongs(); }
+                    // The music is only paused once the handler has started it on the first key.
+                    if (miniGame.changed) { miniGame.PauseSongs(); }
                 }
             }
         }
@@ -152,7 +151,7 @@ public class MiniGameBoxControllerScript : MonoBehaviour
         rigBigBox.WakeUp();
         rigBigBox.gravityScale = 3f;
         isPausedMini = false;
-        if (changed) { miniGame.ResumeSongs(); }
+        if (miniGame.changed) { miniGame.ResumeSongs(); }
     }
 
     private void OnCollisionEnter2D(Collision2D wall)

@@ -1,0 +1,20 @@
+using UnityEngine;
+using Xunit;
+
+// The stand-in for the engine is static, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts from an empty stand-in with no save files.
+/// </summary>
+public abstract class StandIn
+{
+    protected StandIn() => Host.Reset();
+
+    protected static GameObject Thing(string name, string tag = "Untagged") => new GameObject(name) { tag = tag };
+
+    protected static void Frames(int count, float deltaTime = 0.02f)
+    {
+        for (int i = 0; i < count; i++) Host.Frame(deltaTime);
+    }
+}
