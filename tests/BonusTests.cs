@@ -45,12 +45,6 @@ public class BonusTests : StandIn
         }
     }
 
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        Host.Frame(0.02f);
-    }
-
     [Fact]
     public void BoxTakesThePlayerInMeldsAndIsSteered()
     {

@@ -40,12 +40,6 @@ public class PlayMenuTests : StandIn
         return button;
     }
 
-    static void Press(string button, bool down = true)
-    {
-        Input.SetButton(button, down);
-        Host.Frame(0.02f);
-    }
-
     [Fact]
     public void CancelOpensAndClosesThePauseMenu()
     {

@@ -169,7 +169,7 @@ namespace UnityEngine
 
     public class RenderTexture : Object
     {
-        public readonly int width, height, depth;
+        public readonly int width, height;
         public bool enableRandomWrite;
         bool created;
 
@@ -177,7 +177,6 @@ namespace UnityEngine
         {
             this.width = width;
             this.height = height;
-            this.depth = depth;
         }
 
         public bool Create() => created = true;
