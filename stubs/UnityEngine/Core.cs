@@ -37,11 +37,7 @@ namespace UnityEngine
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             List<Component> from = source.components, to = copy.components;
-            foreach (Component c in from.Skip(1))
-            {
-                to.Add((Component)Activator.CreateInstance(c.GetType()));
-                to[^1].gameObject = copy;
-            }
+            foreach (Component c in from.Skip(1)) copy.Add(c.GetType());
             for (int i = 1; i < from.Count; i++)
             {
                 for (Type t = from[i].GetType(); t != typeof(Component); t = t.BaseType)
@@ -81,9 +77,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T AddComponent<T>() where T : Component
+        public T AddComponent<T>() where T : Component => (T)Add(typeof(T));
+
+        internal Component Add(Type type)
         {
-            var c = (T)Activator.CreateInstance(typeof(T));
+            var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             components.Add(c);
             return c;
