@@ -24,4 +24,9 @@ public class BWEffect : MonoBehaviour
         Graphics.Blit(source, destination, material);
     }
 
+    void OnDestroy()
+    {
+        DestroyImmediate(material);
+    }
+
 }

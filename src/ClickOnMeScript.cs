@@ -112,10 +112,9 @@ public class ClickOnMeScript : MonoBehaviour
                         borders[2].color = tempColor1;
                         borders[3].color = tempColor1;
                     }
-                    else if (clickType == 2 || clickType == 3)
+                    else if (clickType == 2 || clickType == 3 || clickType == 5)
                     {
-                        // Restores the colour saved when the highlight turned on; lastColor is
-                        // only saved for types 2, 3 and 5.
+                        // Restores the colour saved when the highlight turned on.
                         text.color = lastColor;
                     }
 

@@ -108,8 +108,12 @@ public class DialogueScript : MonoBehaviour
     {
         evsys.SetSelectedGameObject(button);
         // Calls OnSelect directly because SetSelectedGameObject does not fire it when the same
-        // object is already selected; the button must have an EventTrigger.
-        button.GetComponent<EventTrigger>().OnSelect(null);
+        // object is already selected; the button must have an EventTrigger. A null button (nothing
+        // was selected when the pause menu opened) only clears the selection.
+        if (button != null)
+        {
+            button.GetComponent<EventTrigger>().OnSelect(null);
+        }
     }
 
     IEnumerator ChoiceDelay(GameObject button)

@@ -18,4 +18,8 @@ public class ShaderEffect_BleedingColors : MonoBehaviour {
 		material.SetFloat("_ValueX", shift);
 		Graphics.Blit(source, destination, material);
 	}
+
+	void OnDestroy() {
+		DestroyImmediate(material);
+	}
 }

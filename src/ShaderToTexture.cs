@@ -3,11 +3,12 @@ using UnityEngine;
 public class ShaderToTexture : MonoBehaviour
 {
     public ComputeShader shader;
+    // Kept so it can be released when the component is destroyed.
+    RenderTexture output;
     void RunShader()
     {
         int kern;
         kern = shader.FindKernel("CSMain");
-        RenderTexture output; 
         output = new RenderTexture(256, 256, 24);
         // Random write must be set before Create so the kernel can write to the texture.
         output.enableRandomWrite = true;
@@ -27,5 +28,14 @@ public class ShaderToTexture : MonoBehaviour
     void Update()
     {
 
+    }
+
+    void OnDestroy()
+    {
+        // Start has not run if the component stayed disabled.
+        if (output != null)
+        {
+            output.Release();
+        }
     }
 }

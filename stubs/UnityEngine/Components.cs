@@ -181,6 +181,7 @@ namespace UnityEngine
 
         public bool Create() => created = true;
         public bool IsCreated() => created;
+        public void Release() => created = false;
     }
 
     public static class Graphics

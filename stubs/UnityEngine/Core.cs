@@ -20,6 +20,8 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Host.doomed.Add(o);
 
+        public static void DestroyImmediate(Object o) => Host.Remove(o);
+
         public static void DontDestroyOnLoad(Object o) => Host.kept.Add(o);
 
         public static T FindObjectOfType<T>() =>
@@ -309,7 +311,7 @@ namespace UnityEngine
 
         static bool Kept(GameObject g) => kept.Contains(g) || (g.transform.parent != null && Kept(g.transform.parent.gameObject));
 
-        static void Remove(Object o)
+        internal static void Remove(Object o)
         {
             o.destroyed = true;
             if (o is Component c) c.gameObject.components.Remove(c);
