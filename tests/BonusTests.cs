@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 23 to 27: the big box, the layered music, the rising keys, the barrier and the monitor walls,
+/// The big box, the layered music, the rising keys, the barrier and the monitor walls,
 /// joined as the bonus stage joins them.
 /// </summary>
 public class BonusTests : StandIn

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 16 to 22: keys, phasing, the exit, the camera, the floor, the grid and the way to the bonus stage,
+/// Keys, phasing, the exit, the camera, the floor, the grid and the way to the bonus stage,
 /// joined as a level scene joins them.
 /// </summary>
 public class LevelTests : StandIn

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 1 to 7: the main menu, its options and the save slots, joined as the menu scene joins them.
+/// The main menu, its options and the save slots, joined as the menu scene joins them.
 /// </summary>
 public class MenuTests : StandIn
 {

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 8 to 15: the menus during play, click highlights, hints, scene loads and music.
+/// The menus during play, click highlights, hints, scene loads and music.
 /// </summary>
 public class PlayMenuTests : StandIn
 {

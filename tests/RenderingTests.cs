@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 28 to 33: post effects, render queues, compute, the wheel, coroutines with a result and the
+/// Post effects, render queues, compute, the wheel, coroutines with a result and the
 /// sine tables. The renderer is not rebuilt: the stand-in's records show what was drawn.
 /// </summary>
 public class RenderingTests : StandIn
