@@ -14,12 +14,12 @@ public class CameraFollowTripwire : MonoBehaviour {
 		
 	}
 
-    void OnTriggerEnter2D(Collider2D williamTurner)
+    void OnTriggerEnter2D(Collider2D collision)
     {
-        if(williamTurner.gameObject.tag == "Player")
+        if(collision.gameObject.tag == "Player")
         {
             // The camera becomes the player's child and moves with it from then on.
-            cam.transform.SetParent(williamTurner.transform);
+            cam.transform.SetParent(collision.transform);
         }
     }
 }

@@ -19,9 +19,9 @@ public class DisintegrateBarrierScript : MonoBehaviour
     /// <summary>
     /// Plays the no-key noise only for a key that has not been collected yet.
     /// </summary>
-    private void OnTriggerEnter2D(Collider2D emily)
+    private void OnTriggerEnter2D(Collider2D collision)
     {
-        if(emily.tag == "Key" && !emily.GetComponent<Key>().collected)
+        if(collision.tag == "Key" && !collision.GetComponent<Key>().collected)
         {
             handle.NoKeyNoise();
         }

@@ -18,9 +18,9 @@ public class ExitSceneScript : MonoBehaviour
     /// <summary>
     /// Only objects tagged Player advance the level.
     /// </summary>
-    private void OnTriggerEnter2D(Collider2D markymark)
+    private void OnTriggerEnter2D(Collider2D collision)
     {
-        if(markymark.gameObject.tag == "Player")
+        if(collision.gameObject.tag == "Player")
         {
             proChoice.NextLevel();
         }

@@ -30,10 +30,10 @@ public class Key : MonoBehaviour
         }
     }
 
-    private void OnTriggerEnter2D(Collider2D emily)
+    private void OnTriggerEnter2D(Collider2D collision)
     {
         // Layer 1 keys, and keys touched while the player is rotating, cannot be collected.
-        if(emily.tag == "Player" && collected == false && player.toRotate == false && gameObject.layer != 1)
+        if(collision.tag == "Player" && collected == false && player.toRotate == false && gameObject.layer != 1)
         {
             manager.KeyCount();
             collected = true;
@@ -56,7 +56,7 @@ public class Key : MonoBehaviour
             }
 
         }
-        else if (emily.tag == "Disintegrate" && collected == false)
+        else if (collision.tag == "Disintegrate" && collected == false)
         {
             gameObject.GetComponent<Animator>().Play("keyDisintegrate");
         }

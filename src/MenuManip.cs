@@ -259,20 +259,20 @@ public class MenuManip : MonoBehaviour
     {
         // The x, y and z fields hold the levels-unlocked counts for save slots 1, 2 and 3, out of
         // 54 levels. Example: 27 gives round(27 / 54 * 100) = 50% COMPLETE.
-        Vector3 front = gameqit.LoadFileData();
-        file1.text = Mathf.Round((front.x / 54f) * 100) + "% COMPLETE";
+        Vector3 fileData = gameqit.LoadFileData();
+        file1.text = Mathf.Round((fileData.x / 54f) * 100) + "% COMPLETE";
         // A count of 0 overrides the percentage text with EMPTY.
-        if(front.x == 0)
+        if(fileData.x == 0)
         {
             file1.text = "EMPTY";
         }
-        file2.text = Mathf.Round((front.y / 54f) * 100) + "% COMPLETE";
-        if (front.y == 0)
+        file2.text = Mathf.Round((fileData.y / 54f) * 100) + "% COMPLETE";
+        if (fileData.y == 0)
         {
             file2.text = "EMPTY";
         }
-        file3.text = Mathf.Round((front.z / 54f) * 100) + "% COMPLETE";
-        if (front.z == 0)
+        file3.text = Mathf.Round((fileData.z / 54f) * 100) + "% COMPLETE";
+        if (fileData.z == 0)
         {
             file3.text = "EMPTY";
         }
@@ -316,41 +316,41 @@ public class MenuManip : MonoBehaviour
     {
         // Extra rotations are kept per save slot in a range of 0 to 3. A File value other than 1,
         // 2 or 3 changes nothing.
-        int speed = 0;
+        int count = 0;
         if (PlayerPrefs.GetInt("File") == 1)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile1");
-            if (speed < 3) { PlayerPrefs.SetInt("AdditionalRotsFile1", speed += 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile1");
+            if (count < 3) { PlayerPrefs.SetInt("AdditionalRotsFile1", count += 1); }
         }
         else if (PlayerPrefs.GetInt("File") == 2)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile2");
-            if (speed < 3) { PlayerPrefs.SetInt("AdditionalRotsFile2", speed += 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile2");
+            if (count < 3) { PlayerPrefs.SetInt("AdditionalRotsFile2", count += 1); }
         }
         else if (PlayerPrefs.GetInt("File") == 3)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile3");
-            if (speed < 3) { PlayerPrefs.SetInt("AdditionalRotsFile3", speed += 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile3");
+            if (count < 3) { PlayerPrefs.SetInt("AdditionalRotsFile3", count += 1); }
         }
     }
 
     public void DecreaseRotationCount()
     {
-        int speed = 0;
+        int count = 0;
         if (PlayerPrefs.GetInt("File") == 1)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile1");
-            if (speed > 0) { PlayerPrefs.SetInt("AdditionalRotsFile1", speed -= 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile1");
+            if (count > 0) { PlayerPrefs.SetInt("AdditionalRotsFile1", count -= 1); }
         }
         else if (PlayerPrefs.GetInt("File") == 2)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile2");
-            if (speed > 0) { PlayerPrefs.SetInt("AdditionalRotsFile2", speed -= 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile2");
+            if (count > 0) { PlayerPrefs.SetInt("AdditionalRotsFile2", count -= 1); }
         }
         else if (PlayerPrefs.GetInt("File") == 3)
         {
-            speed = PlayerPrefs.GetInt("AdditionalRotsFile3");
-            if (speed > 0) { PlayerPrefs.SetInt("AdditionalRotsFile3", speed -= 1); }
+            count = PlayerPrefs.GetInt("AdditionalRotsFile3");
+            if (count > 0) { PlayerPrefs.SetInt("AdditionalRotsFile3", count -= 1); }
         }
     }
 

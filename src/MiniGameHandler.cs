@@ -21,7 +21,7 @@ public class MiniGameHandler : MonoBehaviour
     int oldCollected;
     int i;
     int total;
-    bool cue1TurnOn;
+    bool cueTurnOn;
     bool finalSwitch;
     // Start is called before the first frame update
     void Start()
@@ -56,7 +56,7 @@ public class MiniGameHandler : MonoBehaviour
             // Key totals 5, 13, 21 and 29 each fade in the next layer, which is musicCues[cueNum].
             if(total == 5 || total == 13 || total == 21 || total == 29)
             {
-                cue1TurnOn = true;
+                cueTurnOn = true;
                 animSwitch = true;
             }
             if(total == 40)
@@ -65,7 +65,7 @@ public class MiniGameHandler : MonoBehaviour
                 animSwitch = true;
             }
         }
-        if (cue1TurnOn)
+        if (cueTurnOn)
         {
             RaiseVolume(musicCues[cueNum]);
         }
@@ -101,7 +101,7 @@ public class MiniGameHandler : MonoBehaviour
         {
             changeAnim.SetInteger("switchNum", 5);
             animSwitch = false;
-            cue1TurnOn = false;
+            cueTurnOn = false;
         }
         // AudioSource.volume clamps at 1, so the equality check does become true once the fade
         // tops out; only then does cueNum move to the next layer.
@@ -109,7 +109,7 @@ public class MiniGameHandler : MonoBehaviour
         if(cue.volume == 1)
         {
             cueNum += 1;
-            cue1TurnOn = false;
+            cueTurnOn = false;
         }
     }
 
