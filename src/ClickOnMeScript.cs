@@ -281,8 +281,7 @@ public class ClickOnMeScript : MonoBehaviour
                     {
                         // Loads the next scene by build order, so the build list order decides
                         // which level follows.
-                        int sceneIndex = SceneManager.GetActiveScene().buildIndex;
-                        SceneManager.LoadScene(sceneIndex + 1);
+                        SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
                     }
 
                     if (clickType == 11)

@@ -21,8 +21,7 @@ public class DontGoThroughMonitor : MonoBehaviour
         floorColds = GameObject.FindGameObjectsWithTag("Floor");
         foreach (var item in floorColds)
         {
-            BoxCollider2D colli = item.GetComponent<BoxCollider2D>();
-            floorColis[i] = colli;
+            floorColis[i] = item.GetComponent<BoxCollider2D>();
             i++;
         }
     }

@@ -31,8 +31,7 @@ public class GridMovement : MonoBehaviour
         // keeps scrolling without gaps.
         if (breakPoint >= Mathf.Abs(sprite.size.y) && !hasProcreated && !fakeGrid)
         {
-            float yPos = gameObject.transform.position.y;
-            position.y = yPos - sprite.size.y;
+            position.y = gameObject.transform.position.y - sprite.size.y;
             var cloneGrid = Instantiate(transform, spawnPoint, rotate);
 
             // The copy is reparented under the rotating object and gets its local position again

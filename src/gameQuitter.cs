@@ -82,7 +82,6 @@ public class gameQuitter : MonoBehaviour
 
     public Vector3 LoadFileData()
     {
-        Vector3 fileData;
         // Loads each slot in turn, leaving loadedSave holding slot 3 afterward.
         save.Load(1);
         int file1 = save.loadedSave.levelsUnlocked;
@@ -91,9 +90,7 @@ public class gameQuitter : MonoBehaviour
         save.Load(3);
         int file3 = save.loadedSave.levelsUnlocked;
         // x, y and z are the unlock counts of slots 1, 2 and 3.
-        fileData = new Vector3(file1, file2, file3);
-
-        return fileData;
+        return new Vector3(file1, file2, file3);
     }
 
     public void ResumeGame()
