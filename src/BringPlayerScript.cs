@@ -32,7 +32,7 @@ public class BringPlayerScript : MonoBehaviour {
         mainCamera.transform.position = posit;
         player.transform.SetParent(transform);
         // Clears leftover velocity so the player does not drift after reparenting.
-        player.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+        player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
         broughtPlayer = true;
     }
 

@@ -9,7 +9,7 @@ public class MiniGameBoxControllerScript : MonoBehaviour
     public bool isBeingControlled;
     public bool isPausedMini;
     public Vector2 movement;
-    Vector2 refVelocity = new Vector2(0, 0);
+    Vector2 refVelocity = Vector2.zero;
     Rigidbody2D rigBigBox;
     [SerializeField]
     SceneManagerPro sceneMan;
@@ -43,7 +43,7 @@ public class MiniGameBoxControllerScript : MonoBehaviour
         timeToCenter = 0;
         timeToAdd = 0.05f;
         playedAnim = false;
-        enterPosition = new Vector3(0, 0, 0);
+        enterPosition = Vector3.zero;
         isNowControlling = false;
     }
 
@@ -130,7 +130,7 @@ public class MiniGameBoxControllerScript : MonoBehaviour
             // switched off and it is parented to the box so it moves with it.
             enterPosition = player.transform.position;
             playa = player;
-            player.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
+            player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             player.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
             player.GetComponent<Rigidbody2D>().gravityScale = 0f;
             player.transform.SetParent(this.transform);
