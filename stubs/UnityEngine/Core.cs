@@ -48,7 +48,7 @@ namespace UnityEngine
                     {
                         if (f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField)))) continue;
                         object value = f.GetValue(from[i]);
-                        int at = value is Component ? from.IndexOf((Component)value) : -1;
+                        int at = value is Component component ? from.IndexOf(component) : -1;
                         f.SetValue(to[i], value == source ? copy : at >= 0 ? to[at] : value);
                     }
                 }
